@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameExit : MonoBehaviour
+{
+    public void ExitGame()
+    {
+        Application.Quit();
+    }
+}
