@@ -229,7 +229,7 @@ public class Game : MonoBehaviour {
         for (int i =0; i< players.Count; i++)
         {
             players[i].EmptyHand();
-            players[i].currentIcon.SetActive(false);
+            players[i].SetFocus(false);
         }
         defuseFoundHUD.text = "0";
         if(inGameBot){

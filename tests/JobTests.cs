@@ -35,7 +35,7 @@ public class JobTests
     static Game Solo()
     {
         Run("SoloName Me", "AddBot 1", "AddBot 2", "AddBot 3", "StartSolo", "Play");
-        while (Game.gamestate == GameState.VICTORYSCREEN)
+        for (int i = 0; i < 20 && Game.gamestate == GameState.VICTORYSCREEN; i++)
             Run("Restart", "Play");
         return Game;
     }
@@ -43,7 +43,7 @@ public class JobTests
     // Through each player's private view to the table.
     static string ToTable()
     {
-        while (!Game.playerScreen.playButton.gameObject.activeSelf)
+        for (int i = 0; i < 8 && !Game.playerScreen.playButton.gameObject.activeSelf; i++)
             Run("Next");
         return Run("Play");
     }
@@ -69,7 +69,7 @@ public class JobTests
 
     static void PlayToTheEnd(string values)
     {
-        while (Game.gamestate != GameState.VICTORYSCREEN)
+        for (int i = 0; i < 32 && Game.gamestate != GameState.VICTORYSCREEN; i++)
             Cut(values);
     }
 
@@ -234,6 +234,7 @@ public class JobTests
         Assert.Contains("turned over", Run(Click(card)));
         Assert.Contains($"{cutter.namePlayer} cut a neutral in {card.owner.namePlayer}'s hand !", game.console.text);
         Assert.Same(card.owner, game.currentPlayer);
+        Assert.Equal((false, true), (cutter.currentIcon.activeSelf, card.owner.currentIcon.activeSelf));
         Assert.Equal("0", game.defuseFoundHUD.text);
         Cut("d");
         Assert.Equal("1", game.defuseFoundHUD.text);
@@ -294,6 +295,8 @@ public class JobTests
         Assert.Equal(new[] { "P1", "P2", "P3", "P4" }, game.players.Select(p => p.namePlayer));
         Assert.All(game.players, p => Assert.Equal(5, p.hand.Count(c => !c.clicked)));
         Assert.Equal((4, "0", true), (game.remainingRounds, game.defuseFoundHUD.text, game.playerScreen.gameObject.activeSelf));
+        ToTable();
+        Assert.Equal(new[] { game.currentPlayer }, game.players.Where(p => p.currentIcon.activeSelf || p.model.GetComponent<MeshRenderer>().material == p.borderHighlight));
     }
 
     [Fact]
@@ -315,17 +318,22 @@ public class JobTests
     [Fact]
     public void BotsCutInOtherHandsUntilAHumansTurnOrTheRoundsEnd()
     {
-        Run("SoloName Me", "AddBot 1", "AddBot 2", "AddBot 3", "StartSolo");
+        Run("SoloName Me", "AddBot 1", "AddBot 2", "AddBot 3", "StartSolo", "Play");
         Game game = Game;
-        Run("Play");
-        if (game.currentPlayer == game.players[0] && game.gamestate == GameState.PRETURN)
-            Cut("n");
-        var cuts = game.consoleStrings.Select(l => l.Split(" cut ")).ToList();
-        Assert.Contains(cuts, c => c[0].StartsWith("Bot"));
-        Assert.All(cuts, c => Assert.DoesNotContain(c[0] + "'s hand", c[1]));
-        Assert.Equal(cuts.Count, game.players.SelectMany(p => p.hand).Count(c => c.clicked));
-        Assert.True(game.gamestate == GameState.VICTORYSCREEN || game.roundButton.gameObject.activeSelf
-            || (game.gamestate == GameState.PRETURN && game.currentPlayer == game.players[0]));
+        int botCuts = 0;
+        for (int i = 0; i < 24; i++)
+        {
+            var cuts = game.consoleStrings.Select(l => l.Split(" cut ")).ToList();
+            Assert.All(cuts, c => Assert.DoesNotContain(c[0] + "'s hand", c[1]));
+            Assert.Equal(cuts.Count, game.players.SelectMany(p => p.hand).Count(c => c.clicked));
+            botCuts += cuts.Count(c => c[0].StartsWith("Bot"));
+            if (game.gamestate == GameState.VICTORYSCREEN)
+                break;
+            Assert.True(game.roundButton.gameObject.activeSelf || (game.gamestate == GameState.PRETURN && game.currentPlayer == game.players[0]));
+            Cut("nd");
+        }
+        Assert.Equal(GameState.VICTORYSCREEN, game.gamestate);
+        Assert.True(botCuts > 0);
     }
 
     [Fact]
