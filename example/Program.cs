@@ -65,6 +65,7 @@ public static class Program
     {
         int frames = 0;
         do Host.Frame(); while (Host.Waiting && ++frames < 10000);
+        var now = new Dictionary<GameObject, (bool self, bool on, string content)>();
         foreach (GameObject g in Host.Live)
         {
             string content = Content(g);
@@ -73,8 +74,9 @@ public static class Program
                 Console.WriteLine(Path(g) + ": " + content);
             else if (known && was.self != g.activeSelf)
                 Console.WriteLine(Path(g) + (g.activeSelf ? " shown" : " hidden"));
+            now[g] = (g.activeSelf, g.activeInHierarchy, content);
         }
-        seen = Host.Live.ToDictionary(g => g, g => (g.activeSelf, g.activeInHierarchy, Content(g)));
+        seen = now;
     }
 
     static string Content(GameObject g)

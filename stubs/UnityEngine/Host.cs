@@ -50,7 +50,7 @@ namespace UnityEngine
             {
                 if (routine.owner.gameObject.destroyed)
                     routines.Remove(routine);
-                else if (routines.Contains(routine) && routine.Ready())
+                else if (routine.Ready())
                     Advance(routine);
             }
             Input.button = -1;

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Copy(original, null);
-            Transform transform = (copy as GameObject ?? (copy as Component).gameObject).transform;
+            Transform transform = Owner(copy).transform;
             transform.position = position;
             transform.rotation = rotation;
             return copy;
@@ -34,7 +34,7 @@ namespace UnityEngine
             }
         }
 
-        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).kept = true;
+        public static void DontDestroyOnLoad(Object target) => Owner(target).kept = true;
 
         public static T FindObjectOfType<T>() where T : Object =>
             Host.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
@@ -43,12 +43,14 @@ namespace UnityEngine
         static T Copy<T>(T original, Transform parent) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            Clone(original as GameObject ?? (original as Component).gameObject, parent, map);
+            Clone(Owner(original), parent, map);
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
                 foreach (FieldInfo field in pair.Key.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                     field.SetValue(pair.Value, Map(field.GetValue(pair.Key), map));
             return (T)map[original];
         }
+
+        static GameObject Owner(Object obj) => obj as GameObject ?? ((Component)obj).gameObject;
 
         static void Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
