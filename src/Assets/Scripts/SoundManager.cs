@@ -17,10 +17,9 @@ public class SoundManager : MonoBehaviour {
 	{
 		if (instance != null)
 		{
-			SoundManager tempDatabase = instance;
-			soundVolume = tempDatabase.soundVolume;
-			effectVolume = tempDatabase.effectVolume;
-			Destroy(tempDatabase.gameObject);
+			soundVolume = instance.soundVolume;
+			effectVolume = instance.effectVolume;
+			Destroy(instance.gameObject);
 		}
 			
 		instance = this;
