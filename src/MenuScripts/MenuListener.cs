@@ -49,7 +49,7 @@ public class MenuListener : MonoBehaviour
     }
 
     public void SoloSend(){
-        MenuToSolo mtpp = FindObjectOfType<MenuToSolo>();
-        mtpp.startGame();
+        MenuToSolo mts = FindObjectOfType<MenuToSolo>();
+        mts.startGame();
     }
 }
