@@ -170,8 +170,8 @@ public class Game : MonoBehaviour {
 
     public void distribute_rolecard(int player_number){					// distribu les role aux joueurs avec la liste random
 		System.Random rnd = new System.Random();
-        int nbVillage=0;
-        int nbMagician=0;
+        int nbBlue=0;
+        int nbRed=0;
         List<int> roleBlue = new List<int>(); 
         for (int i = 1; i<6; i++){
             roleBlue.Add(i);
@@ -185,39 +185,39 @@ public class Game : MonoBehaviour {
 		switch(player_number)
 		{
 			case 4:
-				nbMagician = 2;
-                nbVillage = 3;
+				nbRed = 2;
+                nbBlue = 3;
 				break;
 			case 5:
-				nbMagician = 2;
-                nbVillage = 3;
+				nbRed = 2;
+                nbBlue = 3;
 				break;
 			case 6:
-				nbMagician = 2;
-                nbVillage = 4;
+				nbRed = 2;
+                nbBlue = 4;
 				break;
 			default :
-				nbMagician = 3;
-                nbVillage = 5;
+				nbRed = 3;
+                nbBlue = 5;
 				break;
 				
 		}
         // on donne des rôles aléatoires aux joueurs
         for(int i = 0; i < players.Count; i++)
         {
-            int rand = UnityEngine.Random.Range(1, nbMagician + nbVillage + 1);
-		    if (rand > nbVillage){
+            int rand = UnityEngine.Random.Range(1, nbRed + nbBlue + 1);
+		    if (rand > nbBlue){
                 players[i].team = 'r';
 			    players[i].characterID = roleRed[rnd.Next(roleRed.Count)];
 			    roleRed.Remove(players[i].characterID);
-			    nbMagician--;
+			    nbRed--;
                 RedEnd.AddPlayer(players[i]);
 		    }
 		    else{
                 players[i].team = 'b';
 			    players[i].characterID = roleBlue[rnd.Next(roleBlue.Count)];
 			    roleBlue.Remove(players[i].characterID);
-			    nbVillage--;
+			    nbBlue--;
                 BlueEnd.AddPlayer(players[i]);
 		    }
             Debug.Log("player["+i+"].team = "+ players[i].team);
