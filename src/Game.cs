@@ -287,14 +287,12 @@ public class Game : MonoBehaviour {
         {
             yield return new WaitForSeconds(1);
             System.Random rng = new System.Random();
-            int n = player_count;
-            int m = remainingRounds + 1;
-            int rand = rng.Next(n);
-            int rand2 = rng.Next(m);
+            int rand = rng.Next(player_count);
+            int rand2 = rng.Next(remainingRounds + 1);
             while(players[rand]==currentPlayer || players[rand].hand[rand2].clicked)
             {
-                rand = rng.Next(n);
-                rand2 = rng.Next(m);
+                rand = rng.Next(player_count);
+                rand2 = rng.Next(remainingRounds + 1);
             }
         
             Debug.Log("IL CLICK"); 
