@@ -61,7 +61,7 @@ public class Game : MonoBehaviour {
         remainingCuts = player_count;
         int nbcardinhand = remainingRounds + 1;
 
-        for (int i = 0; i < 4; i++){
+        for (int i = 0; i < currentRoundHUD.Count; i++){
             currentRoundHUD[i].color = new Color32(255,255,255,50);
         }
 

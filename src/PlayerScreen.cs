@@ -110,7 +110,7 @@ public class PlayerScreen : MonoBehaviour
             }
 
         unveilText.text = "Click Show to unveil";
-        for (int k = 0; k < 5; k++)
+        for (int k = 0; k < cardsPlaceholders.Count; k++)
         {
         cardsPlaceholders[k].sprite = Res.WireCards[0];
         }
